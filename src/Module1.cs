@@ -45,10 +45,10 @@ internal partial class Module1
 	/// stored the same way.
 	/// </summary>
 	[FixedAddressValueType]
-	internal unsafe static delegate*<void>* __onexitbegin_app_domain;
+	internal unsafe static void** __onexitbegin_app_domain;
 
 	[FixedAddressValueType]
-	internal unsafe static delegate*<void>* __onexitend_app_domain;
+	internal unsafe static void** __onexitend_app_domain;
 
 	[FixedAddressValueType]
 	internal unsafe static void* aw;
@@ -59,62 +59,67 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void* _getFiberPtrId();
 
-	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("msvcr80", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void _amsg_exit(int p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public static extern void __security_init_cookie();
 
-	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+	[DllImport("kernel32", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void Sleep(uint p0);
 
-	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void cu(string p0, Exception p1);
+	public static void cu(string p0, Exception p1)
+	{
+		throw new Exception(p0, p1);
+	}
 
-	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void cu(string p0);
+	public static void cu(string p0)
+	{
+		throw new Exception(p0);
+	}
 
-	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("msvcr80", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void cv();
 
-	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void cw(Exception p0, Exception p1);
+	public static void cw(Exception p0, Exception p1)
+	{
+		throw new AggregateException(Array.FindAll(new Exception[] { p0, p1 }, e => e != null));
+	}
 
-	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern void cx(EventHandler p0);
+	public static void cx(EventHandler p0)
+	{
+		AppDomain.CurrentDomain.DomainUnload += p0;
+		AppDomain.CurrentDomain.ProcessExit += p0;
+	}
 
-	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("msvcr80", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void _cexit();
 
-	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("msvcr80", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public unsafe static extern void* _encode_pointer(void* p0);
 
-	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("msvcr80", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public unsafe static extern void* _decode_pointer(void* p0);
 
-	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("msvcr80", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public unsafe static extern void* _encoded_null();
 
-	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("msvcr80", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public unsafe static extern int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
 
-	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("msvcr80", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public unsafe static extern void* @new(uint p0);
 
-	[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("msvcr80", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public unsafe static extern void delete(void* p0);
 
@@ -227,8 +232,10 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern int eh(OutlineItemInterop* p0);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	public unsafe static extern PDFTextWordInterop* ei(PDFTextWordInterop* p0);
+	public unsafe static PDFTextWordInterop* ei(PDFTextWordInterop* p0)
+	{
+		return p0->nextStringFar;
+	}
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void ej(PDFTextWordInterop* p0, double* p1, double* p2, double* p3, double* p4);
@@ -817,7 +824,7 @@ internal partial class Module1
 			// a 32-bit process. Begin and end start equal, which marks the list empty. The stored
 			// pointer is encoded and has to pass through _decode_pointer before use.
 			IntPtr intPtr = Marshal.AllocHGlobal(128);
-			au = (delegate*<void>*)_encode_pointer(intPtr.ToPointer());
+			au = (void**)_encode_pointer(intPtr.ToPointer());
 			av = au;
 			at = 32u;
 			num2 = 1;
@@ -833,7 +840,7 @@ internal partial class Module1
 		if (cm() == num)
 		{
 			IntPtr intPtr = Marshal.AllocHGlobal(128);
-			__onexitbegin_app_domain = (delegate*<void>*)_encode_pointer(intPtr.ToPointer());
+			__onexitbegin_app_domain = (void**)_encode_pointer(intPtr.ToPointer());
 			__onexitend_app_domain = __onexitbegin_app_domain;
 			__exit_list_size_app_domain = 32u;
 		}
@@ -897,10 +904,10 @@ internal partial class Module1
 
 	internal unsafe static void* cs(PDFTextWordInterop* pPdfTextWordInterop, uint i)
 	{
-		// The int at offset 8 links to the next word, and the chain is walked recursively, so its
+		// The pointer at offset 8 links to the next word, and the chain is walked recursively, so its
 		// length sets the recursion depth. Every following word is deleted because 1 is passed for
 		// it; bit 0 of i decides whether this word is deleted as well.
-		PDFTextWordInterop* ptr = (PDFTextWordInterop*)*(int*)((nint)pPdfTextWordInterop + 8);
+		PDFTextWordInterop* ptr = *(PDFTextWordInterop**)((nint)pPdfTextWordInterop + 8);
 		void* result = ((ptr != null) ? cs(ptr, 1u) : null);
 		if ((i & 1u) != 0)
 		{

@@ -56,7 +56,7 @@ namespace SelreNia
 				else if (myArr.data != null)
 				{
 					// A null result ends the enumeration, leaving data on the last word.
-					PDFTextWordInterop* ptr = Module1.getNextWord(myArr.data);
+					PDFTextWordInterop* ptr = Module1.ei(myArr.data);
 					if (ptr == null)
 					{
 						return false;
@@ -106,7 +106,7 @@ namespace SelreNia
 				PDFTextWordInterop* nextStringFar = ptr->nextStringFar;
 				if (nextStringFar != null)
 				{
-					Module1.deleteWord(nextStringFar, 1u);
+					Module1.cs(nextStringFar, 1u);
 				}
 				Module1.delete(ptr);
 			}

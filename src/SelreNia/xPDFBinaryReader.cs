@@ -107,6 +107,7 @@ namespace SelreNia
 
 		private void ReleaseManaged()
 		{
+			FreeReadHandle();
 		}
 
 		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

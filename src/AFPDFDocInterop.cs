@@ -1,0 +1,6 @@
+using System.Runtime.CompilerServices;
+
+[NativeCppClass]
+internal struct AFPDFDocInterop
+{
+}

@@ -1,0 +1,7 @@
+internal class Progress
+{
+	internal enum State
+	{
+		Uncertain
+	}
+}

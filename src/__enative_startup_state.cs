@@ -1,0 +1,5 @@
+internal enum __enative_startup_state
+{
+	uninitialized,
+	initialized
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// cc stores the GCHandle of T here as an int.
+/// </summary>
+internal struct gcroot<T>
+{
+	internal int h;
+}
