@@ -135,16 +135,7 @@ internal partial class Module1
 	{
 		if (at != 0)
 		{
-			void** begin = (void**)_decode_pointer(au);
-			void** end = (void**)_decode_pointer(av);
-			while (--end >= begin)
-			{
-				if (*end != _encoded_null())
-				{
-					((delegate*<void>)_decode_pointer(*end))();
-				}
-			}
-			Marshal.FreeHGlobal(new IntPtr(begin));
+			_run_exit_list(au, av);
 			au = null;
 			av = null;
 			at = 0;
@@ -156,20 +147,28 @@ internal partial class Module1
 	{
 		if (__exit_list_size_app_domain != 0)
 		{
-			void** begin = (void**)_decode_pointer(__onexitbegin_app_domain);
-			void** end = (void**)_decode_pointer(__onexitend_app_domain);
-			while (--end >= begin)
-			{
-				if (*end != _encoded_null())
-				{
-					((delegate*<void>)_decode_pointer(*end))();
-				}
-			}
-			Marshal.FreeHGlobal(new IntPtr(begin));
+			_run_exit_list(__onexitbegin_app_domain, __onexitend_app_domain);
 			__onexitbegin_app_domain = null;
 			__onexitend_app_domain = null;
 			__exit_list_size_app_domain = 0;
 			cn();
 		}
+	}
+
+	/// <summary>
+	/// Calls the encoded entries between the encoded begin and end, newest first, then frees the block.
+	/// </summary>
+	private unsafe static void _run_exit_list(void** encodedBegin, void** encodedEnd)
+	{
+		void** begin = (void**)_decode_pointer(encodedBegin);
+		void** end = (void**)_decode_pointer(encodedEnd);
+		while (--end >= begin)
+		{
+			if (*end != _encoded_null())
+			{
+				((delegate*<void>)_decode_pointer(*end))();
+			}
+		}
+		Marshal.FreeHGlobal(new IntPtr(begin));
 	}
 }
