@@ -104,14 +104,15 @@ internal partial class Module1
 
 	internal unsafe static void ch(object value)
 	{
-		if (cg() == null)
+		ValueType handle = cg();
+		if (handle == null)
 		{
 			aw = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
 		}
 		else
 		{
-			GCHandle handle = GCHandle.FromIntPtr(new IntPtr(aw));
-			handle.Target = value;
+			GCHandle held = (GCHandle)handle;
+			held.Target = value;
 		}
 	}
 
