@@ -51,7 +51,7 @@ public unsafe class ReaderTests
 	{
 		var reader = new xPDFBinaryReader(new Unseekable(bytes));
 		Assert.Equal(bytes.Take(4), Read(reader, 1, 0, 4));
-		Assert.Equal(bytes.Skip(4).Take(4), Read(reader, -1, 4, 4));
+		Assert.Equal(bytes.Skip(4).Take(4), Read(reader, 1, 4, 4));
 		Assert.Throws<InvalidOperationException>(() => Read(reader, 1, 0, 4));
 		reader.Dispose();
 		var handle = (GCHandle)typeof(xPDFBinaryReader).GetField("_gchReadFromStream", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(reader);

@@ -42,6 +42,7 @@ public unsafe class WordTests
 		var expected = new[] { (long)words[0], (long)words[1], (long)words[2] };
 		Assert.Equal(expected, Addresses(list));
 		Assert.Equal(expected, Addresses(list));
+		Assert.Equal(expected.SelectMany(_ => expected), list.SelectMany(_ => Addresses(list)).ToArray());
 		list.Dispose();
 		Assert.Equal(before, Mapped);
 

@@ -6,8 +6,8 @@ using System.Collections.Generic;
 namespace SelreNia
 {
 	/// <summary>
-	/// Words are materialized lazily: each step past the first fetches the next native word and
-	/// appends it to _wordsList, which Current reads by index.
+	/// Words are materialized lazily: each step past the first fetches the next native word, and the
+	/// first enumerator to reach it appends it to _wordsList, which Current reads by index.
 	/// </summary>
 	public class PDFTextWordList<T> : IEnumerable<T>, IDisposable where T : PDFTextWord
 	{
@@ -22,6 +22,8 @@ namespace SelreNia
 			public int currentIndex;
 
 			public PDFTextWordList<T> myArr;
+
+			private unsafe PDFTextWordInterop* data;
 
 			public virtual T Current
 			{
@@ -47,23 +49,26 @@ namespace SelreNia
 				// null start pointer gives an empty sequence.
 				if (currentIndex == -1)
 				{
-					if (myArr.data != null)
+					if (data != null)
 					{
 						currentIndex++;
 						return true;
 					}
 				}
-				else if (myArr.data != null)
+				else if (data != null)
 				{
 					// A null result ends the enumeration, leaving data on the last word.
-					PDFTextWordInterop* ptr = Module1.ei(myArr.data);
+					PDFTextWordInterop* ptr = Module1.ei(data);
 					if (ptr == null)
 					{
 						return false;
 					}
-					myArr.data = ptr;
+					data = ptr;
 					PDFTextWord item = new PDFTextWord(ptr);
-					myArr._wordsList.Add(item);
+					if (currentIndex + 1 == myArr._wordsList.Count)
+					{
+						myArr._wordsList.Add(item);
+					}
 					currentIndex++;
 					return true;
 				}
@@ -73,8 +78,7 @@ namespace SelreNia
 			public virtual unsafe void Reset()
 			{
 				currentIndex = -1;
-				// The cursor lives on the list, so rewinding affects every enumerator of it.
-				myArr.data = myArr.firstWord;
+				data = myArr.firstWord;
 			}
 
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

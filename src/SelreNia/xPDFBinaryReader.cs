@@ -16,16 +16,16 @@ namespace SelreNia
 		private ReadFromStreamHandler _readFromStream;
 
 		/// <summary>
-		/// dir picks the seek origin: 1 start, -1 end, 0 current; other values skip seeking. The
-		/// seek is skipped whenever Position already equals pos, and a non-seekable stream throws
-		/// only when a move is needed.
+		/// dir picks the seek origin: 1 start, -1 end, 0 current; other values skip seeking. A seek
+		/// from the start is skipped when Position already equals pos; otherwise a non-seekable
+		/// stream throws.
 		/// </summary>
 		private unsafe void _ReadFromStreamFunc(byte* buffer, int dir, int pos, int len)
 		{
 			try
 			{
 				Monitor.Enter(_readLock);
-				if (base.BaseStream.Position != pos)
+				if (dir == 0 || dir == -1 || base.BaseStream.Position != pos)
 				{
 					if (base.BaseStream.CanSeek)
 					{
