@@ -11,8 +11,6 @@ namespace SelreNia
 	/// </summary>
 	public class PDFTextWordList<T> : IEnumerable<T>, IDisposable where T : PDFTextWord
 	{
-		private unsafe PDFTextWordInterop* data;
-
 		private unsafe PDFTextWordInterop* firstWord;
 
 		private List<PDFTextWord> _wordsList;
@@ -21,7 +19,7 @@ namespace SelreNia
 		{
 			public int currentIndex;
 
-			public PDFTextWordList<T> myArr;
+			public PDFTextWordList<T> myList;
 
 			private unsafe PDFTextWordInterop* data;
 
@@ -29,16 +27,15 @@ namespace SelreNia
 			{
 				get
 				{
-					object obj = myArr._wordsList[currentIndex];
-					return (T)obj;
+					return (T)myList._wordsList[currentIndex];
 				}
 			}
 
-			object System.Collections.IEnumerator.Current => myArr._wordsList[currentIndex];
+			object IEnumerator.Current => myList._wordsList[currentIndex];
 
-			public TagEnumerator(PDFTextWordList<T> arr)
+			public TagEnumerator(PDFTextWordList<T> list)
 			{
-				myArr = arr;
+				myList = list;
 				Reset();
 			}
 
@@ -58,16 +55,16 @@ namespace SelreNia
 				else if (data != null)
 				{
 					// A null result ends the enumeration, leaving data on the last word.
-					PDFTextWordInterop* ptr = Module1.ei(data);
-					if (ptr == null)
+					PDFTextWordInterop* next = Module1.ei(data);
+					if (next == null)
 					{
 						return false;
 					}
-					data = ptr;
-					PDFTextWord item = new PDFTextWord(ptr);
-					if (currentIndex + 1 == myArr._wordsList.Count)
+					data = next;
+					PDFTextWord item = new PDFTextWord(next);
+					if (currentIndex + 1 == myList._wordsList.Count)
 					{
-						myArr._wordsList.Add(item);
+						myList._wordsList.Add(item);
 					}
 					currentIndex++;
 					return true;
@@ -78,7 +75,7 @@ namespace SelreNia
 			public virtual unsafe void Reset()
 			{
 				currentIndex = -1;
-				data = myArr.firstWord;
+				data = myList.firstWord;
 			}
 
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -94,41 +91,36 @@ namespace SelreNia
 
 		internal unsafe PDFTextWordList(PDFTextWordInterop* word)
 		{
-			PDFTextWord item = null;
 			firstWord = word;
-			data = word;
-			item = new PDFTextWord(word);
+			PDFTextWord item = new PDFTextWord(word);
 			_wordsList = new List<PDFTextWord>();
 			_wordsList.Add(item);
 		}
 
 		private unsafe void ReleaseWords()
 		{
-			PDFTextWordInterop* ptr = firstWord;
-			if (ptr != null)
+			if (firstWord != null)
 			{
-				PDFTextWordInterop* nextStringFar = ptr->nextStringFar;
+				PDFTextWordInterop* nextStringFar = firstWord->nextStringFar;
 				if (nextStringFar != null)
 				{
 					Module1.cs(nextStringFar, 1u);
 				}
-				Module1.delete(ptr);
+				Module1.delete(firstWord);
 			}
 		}
 
 		public virtual IEnumerator<T> GetEnumerator()
 		{
-			object obj = new TagEnumerator(this);
-			return (IEnumerator<T>)obj;
+			return new TagEnumerator(this);
 		}
 
 		public virtual IEnumerator GetEnumerator2()
 		{
-			object obj = new TagEnumerator(this);
-			return (IEnumerator)obj;
+			return new TagEnumerator(this);
 		}
 
-		IEnumerator global::System.Collections.IEnumerable.GetEnumerator()
+		IEnumerator IEnumerable.GetEnumerator()
 		{
 			return GetEnumerator2();
 		}
