@@ -25,21 +25,21 @@ namespace SelreNia
 			try
 			{
 				Monitor.Enter(_readLock);
-				if (dir == 0 || dir == -1 || base.BaseStream.Position != pos)
+				if (dir == 0 || dir == -1 || BaseStream.Position != pos)
 				{
-					if (base.BaseStream.CanSeek)
+					if (BaseStream.CanSeek)
 					{
 						if (dir == 1)
 						{
-							base.BaseStream.Seek(pos, SeekOrigin.Begin);
+							BaseStream.Seek(pos, SeekOrigin.Begin);
 						}
 						else if (dir == -1)
 						{
-							base.BaseStream.Seek(pos, SeekOrigin.End);
+							BaseStream.Seek(pos, SeekOrigin.End);
 						}
 						else if (dir == 0)
 						{
-							base.BaseStream.Seek(pos, SeekOrigin.Current);
+							BaseStream.Seek(pos, SeekOrigin.Current);
 						}
 					}
 					else
@@ -47,10 +47,9 @@ namespace SelreNia
 						throw new InvalidOperationException();
 					}
 				}
-				IntPtr destination = new IntPtr(buffer);
 				// len must not exceed the bytes left; a shorter array from ReadBytes makes
 				// Marshal.Copy throw.
-				Marshal.Copy(base.ReadBytes(len), 0, destination, len);
+				Marshal.Copy(ReadBytes(len), 0, new IntPtr(buffer), len);
 			}
 			finally
 			{
@@ -68,28 +67,26 @@ namespace SelreNia
 		{
 			_readLock = new object();
 			_readFromStream = null;
-			bool flag = false;
+			bool constructed = false;
 			try
 			{
 				if (_readFromStream != null)
 				{
-					flag = true;
+					constructed = true;
 				}
 				else
 				{
 					_readFromStream = _ReadFromStreamFunc;
 					// The handle keeps the delegate alive so the pointer from GetReadPointer stays
 					// callable until it is freed.
-					GCHandle value = GCHandle.Alloc(_readFromStream);
-					_gchReadFromStream = value;
-					IntPtr functionPointerForDelegate = Marshal.GetFunctionPointerForDelegate(_readFromStream);
-					_ptrReadFromStream = functionPointerForDelegate.ToPointer();
-					flag = true;
+					_gchReadFromStream = GCHandle.Alloc(_readFromStream);
+					_ptrReadFromStream = Marshal.GetFunctionPointerForDelegate(_readFromStream).ToPointer();
+					constructed = true;
 				}
 			}
 			finally
 			{
-				if (!flag)
+				if (!constructed)
 				{
 					base.Dispose(true);
 				}
