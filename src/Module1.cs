@@ -70,29 +70,29 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void Sleep(uint p0);
 
-	public static void cu(string p0, Exception p1)
+	public static void cu(string message, Exception innerException)
 	{
-		throw new Exception(p0, p1);
+		throw new Exception(message, innerException);
 	}
 
-	public static void cu(string p0)
+	public static void cu(string message)
 	{
-		throw new Exception(p0);
+		throw new Exception(message);
 	}
 
 	[DllImport("msvcr80", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void cv();
 
-	public static void cw(Exception p0, Exception p1)
+	public static void cw(Exception innerException, Exception cleanupException)
 	{
-		throw new AggregateException(Array.FindAll(new Exception[] { p0, p1 }, e => e != null));
+		throw new AggregateException(Array.FindAll(new Exception[] { innerException, cleanupException }, e => e != null));
 	}
 
-	public static void cx(EventHandler p0)
+	public static void cx(EventHandler handler)
 	{
-		AppDomain.CurrentDomain.DomainUnload += p0;
-		AppDomain.CurrentDomain.ProcessExit += p0;
+		AppDomain.CurrentDomain.DomainUnload += handler;
+		AppDomain.CurrentDomain.ProcessExit += handler;
 	}
 
 	[DllImport("msvcr80", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
@@ -101,11 +101,11 @@ internal partial class Module1
 
 	[DllImport("msvcr80", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public unsafe static extern void* _encode_pointer(void* p0);
+	public unsafe static extern void* _encode_pointer(void* pointer);
 
 	[DllImport("msvcr80", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public unsafe static extern void* _decode_pointer(void* p0);
+	public unsafe static extern void* _decode_pointer(void* pointer);
 
 	[DllImport("msvcr80", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -117,11 +117,11 @@ internal partial class Module1
 
 	[DllImport("msvcr80", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public unsafe static extern void* @new(uint p0);
+	public unsafe static extern void* @new(uint size);
 
 	[DllImport("msvcr80", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public unsafe static extern void delete(void* p0);
+	public unsafe static extern void delete(void* pointer);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern void cz(LinkDestInterop* p0);
@@ -232,9 +232,9 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	public unsafe static extern int eh(OutlineItemInterop* p0);
 
-	public unsafe static PDFTextWordInterop* ei(PDFTextWordInterop* p0)
+	public unsafe static PDFTextWordInterop* ei(PDFTextWordInterop* word)
 	{
-		return p0->nextStringFar;
+		return word->nextStringFar;
 	}
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -624,9 +624,9 @@ internal partial class Module1
 		{
 			// Every caller decrements al before the exit callback, but only the caller that
 			// brought it to zero calls bv.
-			bool num = Interlocked.Decrement(ref al) == 0;
+			bool lastLoad = Interlocked.Decrement(ref al) == 0;
 			_app_exit_callback();
-			if (num)
+			if (lastLoad)
 			{
 				bv();
 			}
@@ -641,9 +641,9 @@ internal partial class Module1
 		// cleanup is handed to cw together with the exception that started it.
 		try
 		{
-			bool num = Interlocked.Decrement(ref al) == 0;
+			bool lastLoad = Interlocked.Decrement(ref al) == 0;
 			bt();
-			if (num)
+			if (lastLoad)
 			{
 				bv();
 			}
@@ -662,7 +662,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static void bz(LanguageSupport* threadContext)
 	{
-		bool flag = false;
+		bool incremented = false;
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
@@ -677,14 +677,14 @@ internal partial class Module1
 			finally
 			{
 				Interlocked.Increment(ref al);
-				flag = true;
+				incremented = true;
 			}
 			bs(threadContext);
 		}
 		catch (Exception ex)
 		{
 			// bx decrements al again, so it must run only when the increment above has happened.
-			if (flag)
+			if (incremented)
 			{
 				bx(threadContext, ex);
 			}
@@ -694,7 +694,7 @@ internal partial class Module1
 		}
 		catch
 		{
-			if (flag)
+			if (incremented)
 			{
 				bx(threadContext, null);
 			}
@@ -879,41 +879,41 @@ internal partial class Module1
 	/// native layout. For example the double at offset 16 gets 72.0 and the int fields at 36 and 40
 	/// get 8 and 85. The byte at offset 0 is written last.
 	/// </summary>
-	internal unsafe static void cr(SaveSWFParams* hSaveSwfParams)
+	internal unsafe static void cr(SaveSWFParams* saveSwfParams)
 	{
-		*(int*)((nint)hSaveSwfParams + 4) = 0;
-		*(sbyte*)((nint)hSaveSwfParams + 8) = 1;
-		*(double*)((nint)hSaveSwfParams + 16) = 72.0;
-		*(sbyte*)((nint)hSaveSwfParams + 24) = 1;
-		*(sbyte*)((nint)hSaveSwfParams + 25) = 0;
-		*(int*)((nint)hSaveSwfParams + 28) = 0;
-		*(int*)((nint)hSaveSwfParams + 32) = 0;
-		*(int*)((nint)hSaveSwfParams + 36) = 8;
-		*(int*)((nint)hSaveSwfParams + 40) = 85;
-		*(sbyte*)((nint)hSaveSwfParams + 44) = 0;
-		*(sbyte*)((nint)hSaveSwfParams + 45) = 0;
-		*(sbyte*)((nint)hSaveSwfParams + 46) = 1;
-		*(sbyte*)((nint)hSaveSwfParams + 48) = 0;
-		*(sbyte*)((nint)hSaveSwfParams + 49) = 0;
-		*(int*)((nint)hSaveSwfParams + 52) = 0;
-		*(sbyte*)((nint)hSaveSwfParams + 56) = 0;
-		*(sbyte*)((nint)hSaveSwfParams + 57) = 0;
-		*(sbyte*)((nint)hSaveSwfParams + 47) = 0;
-		*(sbyte*)hSaveSwfParams = 1;
+		*(int*)((nint)saveSwfParams + 4) = 0;
+		*(sbyte*)((nint)saveSwfParams + 8) = 1;
+		*(double*)((nint)saveSwfParams + 16) = 72.0;
+		*(sbyte*)((nint)saveSwfParams + 24) = 1;
+		*(sbyte*)((nint)saveSwfParams + 25) = 0;
+		*(int*)((nint)saveSwfParams + 28) = 0;
+		*(int*)((nint)saveSwfParams + 32) = 0;
+		*(int*)((nint)saveSwfParams + 36) = 8;
+		*(int*)((nint)saveSwfParams + 40) = 85;
+		*(sbyte*)((nint)saveSwfParams + 44) = 0;
+		*(sbyte*)((nint)saveSwfParams + 45) = 0;
+		*(sbyte*)((nint)saveSwfParams + 46) = 1;
+		*(sbyte*)((nint)saveSwfParams + 48) = 0;
+		*(sbyte*)((nint)saveSwfParams + 49) = 0;
+		*(int*)((nint)saveSwfParams + 52) = 0;
+		*(sbyte*)((nint)saveSwfParams + 56) = 0;
+		*(sbyte*)((nint)saveSwfParams + 57) = 0;
+		*(sbyte*)((nint)saveSwfParams + 47) = 0;
+		*(sbyte*)saveSwfParams = 1;
 	}
 
-	internal unsafe static void* cs(PDFTextWordInterop* pPdfTextWordInterop, uint i)
+	internal unsafe static void* cs(PDFTextWordInterop* word, uint i)
 	{
 		// The pointer at offset 8 links to the next word, and the chain is walked recursively, so its
 		// length sets the recursion depth. Every following word is deleted because 1 is passed for
 		// it; bit 0 of i decides whether this word is deleted as well.
-		PDFTextWordInterop* ptr = *(PDFTextWordInterop**)((nint)pPdfTextWordInterop + 8);
+		PDFTextWordInterop* ptr = *(PDFTextWordInterop**)((nint)word + 8);
 		void* result = ((ptr != null) ? cs(ptr, 1u) : null);
 		if ((i & 1u) != 0)
 		{
-			delete(pPdfTextWordInterop);
+			delete(word);
 		}
-		return pPdfTextWordInterop;
+		return word;
 	}
 
 	internal static void ct(int errCode)
