@@ -533,11 +533,7 @@ internal partial class Module1
 	{
 		// True for bb while ai is clear, or for bc while ak is clear and native startup is still
 		// uninitialized; setting each flag closes its own branch.
-		if ((bb() && !ai) || (bc() && !ak && __native_startup_state == __enative_startup_state.uninitialized))
-		{
-			return true;
-		}
-		return false;
+		return (bb() && !ai) || (bc() && !ak && __native_startup_state == __enative_startup_state.uninitialized);
 	}
 
 	internal static void bf()
@@ -761,8 +757,7 @@ internal partial class Module1
 		// caller has to unbox.
 		if (aw != null)
 		{
-			IntPtr ptr = new IntPtr(aw);
-			return (ValueType)GCHandle.FromIntPtr(ptr);
+			return GCHandle.FromIntPtr(new IntPtr(aw));
 		}
 		return null;
 	}
@@ -771,11 +766,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool ck()
 	{
-		if (ci() == null)
-		{
-			return false;
-		}
-		return true;
+		return ci() != null;
 	}
 
 	[DebuggerStepThrough]
@@ -816,31 +807,27 @@ internal partial class Module1
 	internal unsafe static int _initatexit_m()
 	{
 		// Returns 1 only when cm succeeds; otherwise no list is set up and 0 comes back.
-		bool num = true;
-		int num2 = 0;
-		if (cm() == num)
+		int result = 0;
+		if (cm())
 		{
 			// 128 bytes hold 32 entries of 4 bytes, so each entry fits a function pointer only in
 			// a 32-bit process. Begin and end start equal, which marks the list empty. The stored
 			// pointer is encoded and has to pass through _decode_pointer before use.
-			IntPtr intPtr = Marshal.AllocHGlobal(128);
-			au = (void**)_encode_pointer(intPtr.ToPointer());
+			au = (void**)_encode_pointer(Marshal.AllocHGlobal(128).ToPointer());
 			av = au;
 			at = 32u;
-			num2 = 1;
+			result = 1;
 		}
-		return num2;
+		return result;
 	}
 
 	[DebuggerStepThrough]
 	internal unsafe static int _initatexit_app_domain()
 	{
 		// Unlike _initatexit_m, this returns 1 even when cm fails and no list is allocated.
-		bool num = true;
-		if (cm() == num)
+		if (cm())
 		{
-			IntPtr intPtr = Marshal.AllocHGlobal(128);
-			__onexitbegin_app_domain = (void**)_encode_pointer(intPtr.ToPointer());
+			__onexitbegin_app_domain = (void**)_encode_pointer(Marshal.AllocHGlobal(128).ToPointer());
 			__onexitend_app_domain = __onexitbegin_app_domain;
 			__exit_list_size_app_domain = 32u;
 		}
@@ -848,7 +835,7 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal static System.ModuleHandle co()
+	internal static ModuleHandle co()
 	{
 		return typeof(ThisModule).Module.ModuleHandle;
 	}
@@ -856,12 +843,9 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static delegate*<void*> cp(delegate*<void*> methodToken)
 	{
-		ModuleHandle moduleHandle = co();
 		// The argument carries a metadata token of this module, not an address, and is resolved to
 		// the method's entry point.
-		RuntimeMethodHandle runtimeMethodHandle = moduleHandle.ResolveMethodHandle((int)methodToken);
-		IntPtr functionPointer = runtimeMethodHandle.GetFunctionPointer();
-		return (delegate*<void*>)functionPointer.ToPointer();
+		return (delegate*<void*>)co().ResolveMethodHandle((int)methodToken).GetFunctionPointer().ToPointer();
 	}
 
 	internal unsafe static void cq(SaveSWFParams* saveSwfParams)
@@ -904,11 +888,14 @@ internal partial class Module1
 
 	internal unsafe static void* cs(PDFTextWordInterop* word, uint i)
 	{
-		// The pointer at offset 8 links to the next word, and the chain is walked recursively, so its
-		// length sets the recursion depth. Every following word is deleted because 1 is passed for
-		// it; bit 0 of i decides whether this word is deleted as well.
-		PDFTextWordInterop* ptr = *(PDFTextWordInterop**)((nint)word + 8);
-		void* result = ((ptr != null) ? cs(ptr, 1u) : null);
+		// The chain is walked recursively, so its length sets the recursion depth. Every following
+		// word is deleted because 1 is passed for it; bit 0 of i decides whether this word is
+		// deleted as well.
+		PDFTextWordInterop* next = word->nextStringFar;
+		if (next != null)
+		{
+			cs(next, 1u);
+		}
 		if ((i & 1u) != 0)
 		{
 			delete(word);
