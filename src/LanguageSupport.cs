@@ -6,5 +6,5 @@ using System.Runtime.CompilerServices;
 [NativeCppClass]
 internal struct LanguageSupport
 {
-	internal gcroot<string> m;
+	internal gcroot<string> message;
 }

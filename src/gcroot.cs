@@ -3,5 +3,5 @@
 /// </summary>
 internal struct gcroot<T>
 {
-	internal int h;
+	internal int handle;
 }
